@@ -1,0 +1,101 @@
+using UnityEngine;
+
+public class FuncShootBtnControl : MonoBehaviour {
+	
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Shoot toggle on action slot 1, the same slot as inhale. State 2 means shoot, so it replaces
+	/// any inhale.
+	/// </summary>
+	void OnClick()
+	{
+		if ( ProgrammingPlayControl.GetInstance().BIsPlaying) //is playing
+		{
+			return;
+		}
+		// 点击光标的时候，防止程序以及保存的弹窗重叠显示。
+		if (ProgrammingControl.GetInstance().GetIsEditing()) {
+			return ;
+		}
+		// 当弹窗显示的时候，不允许更新光标，防止程序以及保存的弹窗重叠显示。
+		if (ProgrammingControl.GetInstance().GetWaitUserConsent()) {
+			return;
+		}
+		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
+		int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
+		int iIndex = 1; //first index
+		// A single block toggles between 2 and 0, and any other value becomes 2.
+		if(DragFrameControl.iFrameGap == 1)
+		{
+			if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex) == 2)
+			{//恢复原始state
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,0);
+			}
+			else
+			{//执行射击
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,2);
+			}
+		}
+		else
+		{
+			// The range covers iSelectedIndex through iSelectedIndex + iFrameGap - 1 inclusive.
+			bool isAllthesame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity (iSelectedIndex,
+			                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex);
+			// A uniform range toggles between 2 and 0. A mixed range is set to 2 for every block.
+			if(isAllthesame)
+			{
+				int iState = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex);
+				if(iState != 2)
+				{
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
+					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , 2);
+				}
+				else
+				{
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
+					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, 0);
+				}
+			}
+			else
+			{
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
+				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, 2);
+			}
+		}
+	}
+	void OnPress(bool bIsPress)
+	{
+		if ( ProgrammingPlayControl.GetInstance().BIsPlaying) //is playing
+		{
+			return;
+		}
+		// 点击光标的时候，防止程序以及保存的弹窗重叠显示。
+		if (ProgrammingControl.GetInstance().GetIsEditing()) {
+			return ;
+		}
+		// 当弹窗显示的时候，不允许更新光标，防止程序以及保存的弹窗重叠显示。
+		if (ProgrammingControl.GetInstance().GetWaitUserConsent()) {
+			return;
+		}
+
+		UISprite sprite = gameObject.GetComponent<UISprite>();
+		
+		if (bIsPress)
+		{
+			sprite.spriteName = "program_shoot_press";
+		}
+		else
+		{
+			sprite.spriteName = "program_shoot";
+		}
+	}
+}

@@ -1,0 +1,145 @@
+using UnityEngine;
+
+public class RightMemberBtnControl : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+    void OnClick()
+    {
+        // Edits are ignored while playing, editing or waiting on the save prompt.
+        if(ProgrammingPlayControl.GetInstance().BIsPlaying || ProgrammingControl.GetInstance().GetIsEditing())
+        {
+            return;
+        }
+	    if(ProgrammingControl.GetInstance().GetWaitUserConsent())
+        {
+            return;
+        }
+	// Brings the selected block into view before changing it.
+	ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
+	
+	int iSelecteIndex = ProgrammingBlockControl.iSelectedIndex;
+	// Single-block toggles always act on slot 0.
+	int i = 0;
+	if(name.Equals("Rotate_right_1"))
+	{
+	    DirectRightBtnControl.GetInstance().HideRightGroupBtns(1);
+	
+	    // A frame width of 1 toggles one block; wider frames act on iFrameGap blocks from the
+	    // selection.
+	    if(DragFrameControl.iFrameGap == 1)
+	    {	
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)MotorDirect.RIGHT_ROTATE)
+		    {
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
+              }
+		    else
+		    {
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)MotorDirect.RIGHT_ROTATE);
+		    }
+	    }
+		else
+		{
+			// Only when every framed block already shares one sprite does a second press clear it
+			// to 0; a mixed range is set to the direction.
+			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0);
+			if(bFrameSame)
+			{
+		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
+		    	if(CurDirect != (int)MotorDirect.RIGHT_ROTATE)
+			    {
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)MotorDirect.RIGHT_ROTATE);
+	        	}
+            	else
+            	{
+                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,0);
+                }
+			}
+			else
+			{	
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)MotorDirect.RIGHT_ROTATE);
+			}
+		}
+	  }
+	// Same toggle logic as Rotate_right_1, using RIGHT_ROTATE_REALLY.
+	if(name.Equals("Rotate_right_2"))
+	{
+        DirectRightBtnControl.GetInstance().HideRightGroupBtns(2);
+	    if(DragFrameControl.iFrameGap == 1)
+	    {
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)MotorDirect.RIGHT_ROTATE_REALLY)
+		    {
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
+               }
+		    else
+		    {
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)MotorDirect.RIGHT_ROTATE_REALLY);
+		    }
+	    }
+		else
+		{
+			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0);
+			if(bFrameSame)
+			{
+		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
+		    	if(CurDirect != (int)MotorDirect.RIGHT_ROTATE_REALLY)
+			    {
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)MotorDirect.RIGHT_ROTATE_REALLY);
+	        	}
+            	else
+            	{
+                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,0);
+                }
+			}
+			else
+			{	
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)MotorDirect.RIGHT_ROTATE_REALLY);
+			}
+		}
+    	
+	}
+    }
+    void OnPress(bool bIsPress) 
+    {
+        // Same guards as OnClick, so the pressed sprite never shows while the button is blocked.
+        if(ProgrammingPlayControl.GetInstance().BIsPlaying || ProgrammingControl.GetInstance().GetIsEditing())
+        {
+            return;
+        }
+        if(ProgrammingControl.GetInstance().GetWaitUserConsent())
+        {
+            return;
+        }
+        UISprite mySprite = gameObject.GetComponent<UISprite>();
+        if(name.Equals("Rotate_right_1"))
+        {
+            if(bIsPress == true)
+            {
+                mySprite.spriteName = "program_right_press";
+            }
+            else
+            {
+                mySprite.spriteName = "program_right";	
+            }
+        }
+        if(name.Equals("Rotate_right_2"))
+        {
+            if(bIsPress == true)
+            {
+                mySprite.spriteName = "program_right_rotate_press";
+            }
+            else
+            {
+                mySprite.spriteName = "program_right_rotate";
+            }
+        }
+    }
+}
