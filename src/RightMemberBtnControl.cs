@@ -37,13 +37,13 @@ public class RightMemberBtnControl : MonoBehaviour {
 	    // selection.
 	    if(DragFrameControl.iFrameGap == 1)
 	    {	
-		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)MotorDirect.RIGHT_ROTATE)
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)ProgrammingControl.Way.right1)
 		    {
 		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
               }
 		    else
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)MotorDirect.RIGHT_ROTATE);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)ProgrammingControl.Way.right1);
 		    }
 	    }
 		else
@@ -54,9 +54,9 @@ public class RightMemberBtnControl : MonoBehaviour {
 			if(bFrameSame)
 			{
 		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
-		    	if(CurDirect != (int)MotorDirect.RIGHT_ROTATE)
+		    	if(CurDirect != (int)ProgrammingControl.Way.right1)
 			    {
-			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)MotorDirect.RIGHT_ROTATE);
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right1);
 	        	}
             	else
             	{
@@ -65,23 +65,23 @@ public class RightMemberBtnControl : MonoBehaviour {
 			}
 			else
 			{	
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)MotorDirect.RIGHT_ROTATE);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right1);
 			}
 		}
 	  }
-	// Same toggle logic as Rotate_right_1, using RIGHT_ROTATE_REALLY.
+	// Same toggle logic as Rotate_right_1, using Way.right2.
 	if(name.Equals("Rotate_right_2"))
 	{
         DirectRightBtnControl.GetInstance().HideRightGroupBtns(2);
 	    if(DragFrameControl.iFrameGap == 1)
 	    {
-		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)MotorDirect.RIGHT_ROTATE_REALLY)
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)ProgrammingControl.Way.right2)
 		    {
 		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
                }
 		    else
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)MotorDirect.RIGHT_ROTATE_REALLY);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)ProgrammingControl.Way.right2);
 		    }
 	    }
 		else
@@ -90,9 +90,9 @@ public class RightMemberBtnControl : MonoBehaviour {
 			if(bFrameSame)
 			{
 		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
-		    	if(CurDirect != (int)MotorDirect.RIGHT_ROTATE_REALLY)
+		    	if(CurDirect != (int)ProgrammingControl.Way.right2)
 			    {
-			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)MotorDirect.RIGHT_ROTATE_REALLY);
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right2);
 	        	}
             	else
             	{
@@ -101,7 +101,7 @@ public class RightMemberBtnControl : MonoBehaviour {
 			}
 			else
 			{	
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)MotorDirect.RIGHT_ROTATE_REALLY);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right2);
 			}
 		}
     	

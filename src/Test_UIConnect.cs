@@ -62,5 +62,5 @@ public class Test_UIConnect : MonoBehaviour {
 
 	public Transform ui_controller;
 
-	public Test_UIControl ui_script;
+	public RC_4Button ui_script;
 }
