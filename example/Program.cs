@@ -90,22 +90,25 @@ namespace Example
 			}
 		}
 
+		// The object with this name, or with this path "a/b" at its end; an active one first.
 		static GameObject Named(string name)
 		{
-			if (name.Contains("/"))
-			{
-				GameObject path = GameObject.Find(name);
-				if (path != null) return path;
-			}
+			string[] parts = name.Split('/');
+			GameObject found = null;
 			foreach (GameObject go in Player.AllSceneObjects(false))
 			{
-				if (go.name == name && go.activeInHierarchy) return go;
+				Transform t = go.transform;
+				bool match = true;
+				for (int i = parts.Length - 1; i >= 0 && match; i--, t = t.parent)
+				{
+					match = t != null && t.name == parts[i];
+				}
+				if (!match) continue;
+				if (go.activeInHierarchy) return go;
+				if (found == null) found = go;
 			}
-			foreach (GameObject go in Player.AllSceneObjects(false))
-			{
-				if (go.name == name) return go;
-			}
-			throw new ArgumentException("no object named " + name);
+			if (found == null) throw new ArgumentException("no object named " + name);
+			return found;
 		}
 
 		static void Send(string name, string message, object value)

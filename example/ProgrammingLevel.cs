@@ -39,12 +39,12 @@ namespace Example
 			Sprite(row, "list_press");
 			row.AddComponent<DeviceListBtnController>();
 			Label(Obj("Label", row.transform), "");
+			// The list finds these holders by path to show them, and their children by name to hide
+			// them; the children start hidden.
 			GameObject connecting = Obj("connectingAnimationObj", row.transform);
-			Sprite(Obj("AnimationObj", connecting.transform), "connecting");
-			connecting.SetActive(false);
+			Sprite(Obj("AnimationObj", connecting.transform), "connecting").gameObject.SetActive(false);
 			GameObject check = Obj("checkedObj", row.transform);
-			Sprite(Obj("checkedChildObj", check.transform), "checked");
-			check.SetActive(false);
+			Sprite(Obj("checkedChildObj", check.transform), "checked").gameObject.SetActive(false);
 			return Player.MakePrefab(row);
 		}
 
