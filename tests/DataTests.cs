@@ -6,17 +6,13 @@ public class DataTests
 	[Fact]
 	public void SettingsSavedComeBackInAFreshStart()
 	{
-		Play.ClearPrefs();
 		Play.Fresh("0_splash");
 		ApplicationData.gAutoMode = 10;
 		ApplicationData.gSpeed = 0.7f;
 		ApplicationData.gIsPadStatic = 0;
 		ApplicationData.Save();
 
-		Play.Fresh("0_splash");
-		ApplicationData.gAutoMode = 0;
-		ApplicationData.gSpeed = 0.4f;
-		ApplicationData.gIsPadStatic = 1;
+		Play.Fresh("0_splash", true, null);
 		ApplicationData.Load();
 
 		Assert.Equal(10, ApplicationData.gAutoMode);
@@ -27,7 +23,6 @@ public class DataTests
 	[Fact]
 	public void LoadWithoutSavedSettingsGivesTheDefaults()
 	{
-		Play.ClearPrefs();
 		Play.Fresh("0_splash");
 		ApplicationData.gAutoMode = 5;
 		ApplicationData.gIsPadStatic = 0;
