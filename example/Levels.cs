@@ -18,7 +18,7 @@ namespace Example
 			Player.AddLevel("Test_UIConnect", TestUIConnect);
 		}
 
-		public static GameObject Obj(string name, Transform parent, float x, float y, float z)
+		static GameObject Obj(string name, Transform parent, float x, float y, float z)
 		{
 			GameObject go = new GameObject(name);
 			if (parent != null) go.transform.parent = parent;
@@ -28,13 +28,11 @@ namespace Example
 			return go;
 		}
 
-		public static GameObject Obj(string name, Transform parent) { return Obj(name, parent, 0, 0, 0); }
+		static GameObject Obj(string name, Transform parent) { return Obj(name, parent, 0, 0, 0); }
 
-		public static Texture2D Tex(string name) { return Tex(name, 256, 256); }
-
-		public static Texture2D Tex(string name, int width, int height)
+		static Texture2D Tex(string name)
 		{
-			Texture2D t = new Texture2D(width, height);
+			Texture2D t = new Texture2D(256, 256);
 			t.name = name;
 			return t;
 		}
@@ -55,8 +53,7 @@ namespace Example
 
 		static void Splash()
 		{
-			UI_Splash splash = Obj("UI_Splash", null).AddComponent<UI_Splash>();
-			splash.mTeamLogo = Tex("mTeamLogo", 512, 256);
+			Art(Obj("UI_Splash", null).AddComponent<UI_Splash>());
 		}
 
 		// The music player that the opening starts and that lives on through every level.
@@ -82,7 +79,7 @@ namespace Example
 		static void Opening()
 		{
 			Music();
-			Obj("UI_Opening", null).AddComponent<UI_Opening>().mBg = Tex("mBg", 2048, 1536);
+			Art(Obj("UI_Opening", null).AddComponent<UI_Opening>());
 
 			opening o = Obj("Opening", null).AddComponent<opening>();
 			o.eye = Obj("eye", null, 0, 2, -10).transform;
@@ -131,7 +128,7 @@ namespace Example
 		{
 			if (GameObject.Find("MusicControl") == null) Music();
 
-			UI_Select select = Obj("UI_Select", null).AddComponent<UI_Select>();
+			UI_Select select = Art(Obj("UI_Select", null).AddComponent<UI_Select>());
 			GameObject cam = Obj("Main Camera", null, 0, 0, -10);
 			select.mainCam = cam.AddComponent<Camera>();
 			select.mOrg = Obj("mOrg", null, 0, 0, -10).transform;
@@ -162,64 +159,36 @@ namespace Example
 			select.mInfoButtonSkin = Skins("mInfoButtonSkin", 4);
 			select.mRedMenuTexture = Texs("mRedMenuTexture", 5);
 			select.mRedMenuButtonSkin = Skins("mRedMenuButtonSkin", 5);
-			select.mRedMenuBLEnoConnection = new GUISkin("mRedMenuBLEnoConnection");
 			select.mRedMenuBLEAnimation = Texs("mRedMenuBLEAnimation", 4);
 			select.mBlueMenuTexture = Texs("mBlueMenuTexture", 5);
 			select.mBlueMenuButtonSkin = Skins("mBlueMenuButtonSkin", 5);
-			select.mBlueMenuBLEnoConnection = new GUISkin("mBlueMenuBLEnoConnection");
 			select.mBlueMenuBLEAnimation = Texs("mBlueMenuBLEAnimation", 4);
-			select.mSettingLabel = Tex("mSettingLabel");
-			select.mSettingAuto = Tex("mSettingAuto");
-			select.mSettingJoystick = Tex("mSettingJoystick");
-			select.mSettingSpeed = Tex("mSettingSpeed");
-			select.mSettingLine = Tex("mSettingLine");
 			select.mSettingAutoOptionOn = Texs("mSettingAutoOptionOn", 3);
 			select.mSettingAutoOptionSkin = Skins("mSettingAutoOptionSkin", 3);
-			select.mSettingSpeedBackground = Tex("mSettingSpeedBackground");
-			select.mSettingSpeedSliderSkin = new GUISkin("mSettingSpeedSliderSkin");
 			select.mSettingJoystickOptionOn = Texs("mSettingJoystickOptionOn", 2);
 			select.mSettingJoystickOptionSkin = Skins("mSettingJoystickOptionSkin", 2);
 		}
 
+		// Every public texture and skin field of the component gets a blank placeholder named after
+		// the field.
+		static T Art<T>(T component) where T : Component
+		{
+			foreach (System.Reflection.FieldInfo f in typeof(T).GetFields())
+			{
+				if (f.FieldType == typeof(Texture2D)) f.SetValue(component, Tex(f.Name));
+				else if (f.FieldType == typeof(GUISkin)) f.SetValue(component, new GUISkin(f.Name));
+			}
+			return component;
+		}
+
 		static void FootbotsSM()
 		{
-			RC_Solo_3Button rc = Obj("RC_Solo_3Button", null).AddComponent<RC_Solo_3Button>();
-			rc.bg = Tex("bg");
-			rc.stick = Tex("stick");
-			rc.stick_base = Tex("stick_base");
-			rc.light = Tex("light");
-			rc.light_brick = Tex("light_brick");
-			rc.golden_button_turbo = Tex("golden_button_turbo");
-			rc.grey_button_turbo = Tex("grey_button_turbo");
-			rc.blue_button_turbo = Tex("blue_button_turbo");
-			rc.bar_back = Tex("bar_back");
-			rc.button_kick = Tex("button_kick");
-			rc.button_kick_pressed = Tex("button_kick_pressed");
-			rc.button_lightening = Tex("button_lightening");
-			rc.button_lightening_pressed = Tex("button_lightening_pressed");
-			rc.mBackKey = new GUISkin("mBackKey");
+			Art(Obj("RC_Solo_3Button", null).AddComponent<RC_Solo_3Button>());
 		}
 
 		static RC_4Button FourButton(GameObject go)
 		{
-			RC_4Button rc = go.AddComponent<RC_4Button>();
-			rc.bg = Tex("bg");
-			rc.stick = Tex("stick");
-			rc.stick_base = Tex("stick_base");
-			rc.light = Tex("light");
-			rc.light_brick = Tex("light_brick");
-			rc.golden_button_turbo = Tex("golden_button_turbo");
-			rc.grey_button_turbo = Tex("grey_button_turbo");
-			rc.blue_button_turbo = Tex("blue_button_turbo");
-			rc.bar_back = Tex("bar_back");
-			rc.button_catch = Tex("button_catch");
-			rc.button_catch_pressed = Tex("button_catch_pressed");
-			rc.button_kick = Tex("button_kick");
-			rc.button_kick_pressed = Tex("button_kick_pressed");
-			rc.button_lightening = Tex("button_lightening");
-			rc.button_lightening_pressed = Tex("button_lightening_pressed");
-			rc.mBackKey = new GUISkin("mBackKey");
-			return rc;
+			return Art(go.AddComponent<RC_4Button>());
 		}
 
 		static void RemoteControl()

@@ -52,14 +52,9 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void ATapFadesTheOpeningIntoTheSelectScreenWithTheSameMusicAndTheSavedSettings()
+	public void ATapFadesTheOpeningIntoTheSelectScreenWithTheSameMusic()
 	{
-		Play.Fresh("0_splash");
-		ApplicationData.gAutoMode = 5;
-		ApplicationData.Save();
-		Play.Fresh("1_opening", true, null);
-		Assert.Equal(5, ApplicationData.gAutoMode);
-
+		Play.Fresh("1_opening");
 		Play.Do("tap 1000 700", "wait 1.8");
 		Assert.Equal("1_opening", Player.loadedLevel);
 		Play.Do("wait 0.4");
@@ -113,7 +108,7 @@ public class ScreensTests
 	}
 
 	[Fact]
-	public void SettingsPageChoosesSnapsTheSpeedAndBackSavesThem()
+	public void SettingsPageChoosesSnapsTheSpeedAndBackSavesThemForTheNextStart()
 	{
 		Play.Fresh("2_select", false, () => ApplicationData.gIsFirst = 0);
 		Play.Do("tap 780 206", "wait 0.1");
@@ -132,8 +127,7 @@ public class ScreensTests
 		Assert.Equal(0.7f, ApplicationData.gSpeed);
 
 		Play.Do("tap 1828 1462");
-		Play.Fresh("0_splash", true, null);
-		ApplicationData.Load();
+		Play.Fresh("1_opening", true, null);
 		Assert.Equal(10, ApplicationData.gAutoMode);
 		Assert.Equal(0.7f, ApplicationData.gSpeed);
 		Assert.Equal(0, ApplicationData.gIsPadStatic);

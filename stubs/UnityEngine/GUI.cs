@@ -15,7 +15,6 @@ namespace UnityEngine
 		public GUIStyle button = new GUIStyle();
 		public GUIStyle label = new GUIStyle();
 
-		public GUISkin() { }
 		public GUISkin(string name) { this.name = name; }
 	}
 

@@ -75,10 +75,6 @@ namespace UnityEngine
 
 		public override string name { get { return mGameObject.name; } set { mGameObject.name = value; } }
 
-		public T GetComponent<T>() where T : class { return mGameObject.GetComponent<T>(); }
-		public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : class { return mGameObject.GetComponentInChildren<T>(); }
-		public void SendMessage(string methodName) { mGameObject.SendMessage(methodName); }
 
 		// Copies this component onto another object; fields are fixed up by GameObject.CloneTree.
 		internal virtual Component CloneFor(GameObject owner)

@@ -30,7 +30,6 @@ namespace UnityEngine
 		public const float FrameTime = 1f / 30f;
 
 		public static string loadedLevel { get; private set; }
-		public static int frameCount { get; private set; }
 
 		class Scheduled
 		{
@@ -41,8 +40,6 @@ namespace UnityEngine
 		}
 
 		public static void AddLevel(string name, Action builder) { sBuilders[name] = builder; }
-
-		public static bool HasLevel(string name) { return sBuilders.ContainsKey(name); }
 
 		// A fresh start of the player: everything goes, the clock restarts, PlayerPrefs are read
 		// again from their file, and the level is built.
@@ -56,7 +53,6 @@ namespace UnityEngine
 				sDestroys.Clear();
 				sScheduled.Clear();
 				sPendingLevel = null;
-				frameCount = 0;
 				sClock.Restart();
 				sLastFrame = 0;
 				Time.time = 0;
@@ -89,7 +85,6 @@ namespace UnityEngine
 				Time.deltaTime = now - sLastFrame;
 				Time.time = now;
 				sLastFrame = now;
-				frameCount++;
 				Input.BeginFrame();
 
 				foreach (MonoBehaviour b in sBehaviours.ToArray())
@@ -343,18 +338,13 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor,
-		OSXPlayer,
-		WindowsPlayer,
 		WindowsEditor,
-		IPhonePlayer,
-		Android,
 		LinuxPlayer
 	}
 
 	public static class Application
 	{
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static string loadedLevelName { get { return Player.loadedLevel; } }
 
 		public static void LoadLevel(string name) { Player.LoadLevel(name); }
 	}
