@@ -138,7 +138,8 @@ namespace Example
 		static void Show(string name)
 		{
 			GameObject go = Named(name);
-			string text = go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position + ", local " + go.transform.localPosition;
+			string text = go.name + ": " + (go.activeInHierarchy ? "active" : "inactive") + ", position " + go.transform.position + ", local " + go.transform.localPosition
+				+ ", rotation " + go.transform.rotation;
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null) text += ", sprite " + sprite.spriteName;
 			UILabel label = go.GetComponent<UILabel>();
