@@ -119,8 +119,6 @@ namespace UnityEngine
 
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
-
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -156,7 +154,7 @@ namespace UnityEngine
 		{
 			if (mActive == value) return;
 			mActive = value;
-			if (value && inScene) Player.WakeTree(this);
+			if (value && inScene) Player.Wake();
 		}
 
 		public T AddComponent<T>() where T : Component, new()

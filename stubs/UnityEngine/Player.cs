@@ -165,7 +165,7 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void WakeTree(GameObject go) { lock (sync) WakeAll(); }
+		internal static void Wake() { lock (sync) WakeAll(); }
 
 		internal static void Register(MonoBehaviour b, bool wake)
 		{
