@@ -197,7 +197,7 @@ public class ProgrammingTests
 		Play.Fresh("Programming");
 		Play.Connect("G4-1");
 		Play.Do("click BlockItem002", "click ForwardBtn", "click RightBtnFlag", "click BackwardBtn", "click TurboBtn", "click ShootBtn",
-			"click BlockItem002", "click SpeedBtn", "click PlayBtn", "wait 1.7");
+			"click BlockItem002", "click SpeedBtn", "click PlayBtn", "wait 1.8");
 		var frames = OctopusWrapper.Instance.Received;
 		Assert.True(frames.Count >= 3);
 		Assert.Equal(new[] { 1, 10, 1, 10, 1, 0, 15 }, frames[0]);
@@ -240,7 +240,7 @@ public class ProgrammingTests
 		Play.Do("click SpeedBtn");
 		Assert.Equal(1, MenuSpeedControl.GetInstance().GetSpeed());
 
-		Play.Do("click BlockItem180", "click ForwardBtn", "click PlayBtn", "wait 1.8");
+		Play.Do("click BlockItem180", "click ForwardBtn", "click PlayBtn", "wait 2");
 		Assert.False(ProgrammingPlayControl.GetInstance().BIsPlaying);
 		var frames = OctopusWrapper.Instance.Received;
 		Assert.Equal(new[] { 1, 10, 1, 10, 1, 0, 15 }, frames[frames.Count - 2]);

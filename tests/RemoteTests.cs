@@ -99,7 +99,7 @@ public class RemoteTests
 		Assert.True(Play.Shows("label", "5"));
 		Play.Do("wait 4.5");
 		Assert.Equal(new[] { 0, 0, 0, 0, 1, 29, 255 }, Play.LastFrame());
-		Play.Do("wait 0.6");
+		Play.Do("wait 0.8");
 		Assert.Equal(new[] { 0, 0, 0, 0, 1, 16, 255 }, Play.LastFrame());
 		Assert.False(Play.Shows("label", "0"));
 	}

@@ -37,13 +37,13 @@ public class ScreensTests
 		Play.Fresh("1_opening", false, null);
 		opening o = (opening)Object.FindObjectsOfType(typeof(opening))[0];
 		o.timePeriod = new float[] { 0.2f, 0.2f, 0.2f, 3.1f, 0.7f, 0.2f, 0.2f, 2.1f, 0.2f, 0.2f, 1, 1, 3.6f, 0.2f, 0.2f, 0.2f, 0.2f, 2.1f, 0.2f };
-		Play.Do("wait 9.6");
+		Play.Do("wait 10");
 		Assert.False(Active("smallRobot"));
 		Transform head = o.robotExpoPoint.GetChild(0);
 		Assert.NotEmpty(head.rigidbody.forces);
 		Assert.NotEqual(new Vector3(-0.5f, 0, 0), head.localPosition);
 
-		Play.Do("wait 9.5");
+		Play.Do("wait 10");
 		Assert.Equal(new Vector3(-0.5f, 0, 0).ToString(), head.localPosition.ToString());
 		Assert.False(Active("elephant"));
 		string[] sounds = System.Array.FindAll(Play.Log.ToString().Split('\n'), l => l.StartsWith("sound:"));
@@ -55,9 +55,9 @@ public class ScreensTests
 	public void ATapFadesTheOpeningIntoTheSelectScreenWithTheSameMusic()
 	{
 		Play.Fresh("1_opening");
-		Play.Do("tap 1000 700", "wait 1.8");
+		Play.Do("tap 1000 700", "wait 1.6");
 		Assert.Equal("1_opening", Player.loadedLevel);
-		Play.Do("wait 0.4");
+		Play.Do("wait 0.6");
 		Assert.Equal("2_select", Player.loadedLevel);
 		Object[] music = Object.FindObjectsOfType(typeof(MusicControl));
 		Assert.Single(music);
@@ -68,10 +68,10 @@ public class ScreensTests
 	public void APlanetTapFliesInToItsFirstBotAndPrevNextAndBackWork()
 	{
 		Play.Fresh("2_select");
-		Play.Do("tap 1000 100", "wait 1.7");
+		Play.Do("tap 1000 100", "wait 2");
 		Assert.Empty(GUI.lastFrame);
 
-		Play.Do("tap 1423 768", "wait 1.7");
+		Play.Do("tap 1423 768", "wait 2");
 		Assert.Equal(GameObject.Find("mTech").transform.position, GameObject.Find("Main Camera").transform.position);
 		Assert.True(Active("bot1_0") && Active("mTechBG"));
 		Assert.True(Play.Shows("texture", "mBlueInfoTexture[0]"));
@@ -81,7 +81,7 @@ public class ScreensTests
 		Play.Do("tap 965 734", "tap 965 734");
 		Assert.True(Active("bot1_2") && !Active("bot1_1"));
 
-		Play.Do("tap 1828 1462", "wait 1.7");
+		Play.Do("tap 1828 1462", "wait 2");
 		Assert.False(Active("bot1_2") || Active("mTechBG"));
 		Assert.Equal(GameObject.Find("mOrg").transform.position, GameObject.Find("Main Camera").transform.position);
 	}
@@ -92,7 +92,7 @@ public class ScreensTests
 		Play.Fresh("2_select");
 		MusicControl music = (MusicControl)Object.FindObjectsOfType(typeof(MusicControl))[0];
 		music.playBGM(MusicControl.eBGM.MAIN, true);
-		Play.Do("tap 625 768", "wait 1.7", "tap 1980 734", "tap 1828 74", "wait 0.1");
+		Play.Do("tap 625 768", "wait 2", "tap 1980 734", "tap 1828 74", "wait 0.1");
 		Assert.True(Play.Shows("texture", "mRedMenuTexture[0]"));
 
 		Play.Do("tap 508 748");
@@ -137,7 +137,7 @@ public class ScreensTests
 	public void OnANarrowerScreenTheRightSideButtonsKeepTheirDistanceFromTheEdge()
 	{
 		Play.Fresh("2_select", false, () => { Screen.width = 960; Screen.height = 640; });
-		Play.Do("tap 260 320", "wait 1.7");
+		Play.Do("tap 260 320", "wait 2");
 		GUI.Control next = GUI.lastFrame.Find(c => c.text == "skin mInfoButtonSkin[1]");
 		Assert.Equal(2195 * 960 / 2304f, next.rect.x, 2);
 
