@@ -13,9 +13,13 @@ public class BluetoothTests
 		Play.Fresh("Programming");
 		OctopusWrapper.AddRobot("G4-1");
 		OctopusWrapper.AddRobot("G4-2");
-		string before = Play.Sprite("BTBtn");
-		Play.Do("wait 0.6");
-		Assert.NotEqual(before, Play.Sprite("BTBtn"));
+		var blink = new System.Collections.Generic.HashSet<string>();
+		for (int i = 0; i < 15; i++)
+		{
+			Play.Do("wait 0.1");
+			blink.Add(Play.Sprite("BTBtn"));
+		}
+		Assert.Equal(new[] { "program_BLE", "program_BLE_press" }, new System.Collections.Generic.SortedSet<string>(blink));
 
 		Play.Do("click BTBtn");
 		Assert.False(ListHidden);
