@@ -106,11 +106,12 @@ public class MenuBTController : MonoBehaviour {
             || OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_CONNECT_DEVICE
             || OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_DISCONNECT_DEVICE)
         {
+            //Clear device list
+            DeviceList.GetInstance().ClearDeviceList();
             OctopusWrapper.Instance.OctClearAllDevice();
             DeviceList.GetInstance().EnableNoDeviceFoundLabel(false);
 
 			Debug.Log("bIsHide=" + DeviceList.GetInstance().GetDevicListInfo());
-			//Clear device list
 			if(DeviceList.GetInstance().GetDevicListInfo()){
 				DeviceList.GetInstance().PopBlankDeviceList();
             }

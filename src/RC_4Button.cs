@@ -251,7 +251,7 @@ public class RC_4Button : MonoBehaviour
 			x = (int)((joystickArea + x) / (joystickArea * 0.01f));
 			sendPowerControl((int)(x * distance / 100), (int)distance, 100);
 		}
-		else if (y > 0 && x < 0)
+		else if (y > 0 && x <= 0)
 		{	//  III
 			// Pulling back and well to the side pivots on one wheel instead of reversing.
 			if (y < joystickArea * 0.5 && x < -joystickArea * 0.3)

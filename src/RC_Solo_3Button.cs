@@ -190,7 +190,7 @@ public class RC_Solo_3Button : MonoBehaviour {
 		
 		// Upper-left quadrant. Near horizontal, only one motor turns; near the centre line,
 		// nothing is sent.
-		if (y > 0 && x < 0) {
+		if (y > 0 && x <= 0) {
 
 			if (y < joystickArea * 0.5f && x < -joystickArea*0.3) {
 				sendPowerControl(0, (int) distance);

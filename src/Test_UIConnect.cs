@@ -57,6 +57,7 @@ public class Test_UIConnect : MonoBehaviour {
 			if (ui_script.motorFactor >= 1.1f) {
 				ui_script.motorFactor = 0.3f;
 			}
+			ApplicationData.gSpeed = ui_script.motorFactor;
 		}
 	}
 

@@ -41,6 +41,11 @@ public class BluetoothTests
 
 		Play.Do("wait 1.2");
 		Assert.True(ListHidden);
+
+		OctopusWrapper.AddRobot("G4-3");
+		Play.Do("click BTBtn", "wait 2.3");
+		Assert.Equal(3, GameObject.Find("SrollViewObj(Clone)").transform.childCount);
+		Assert.Equal("G4-3", Play.Label("device2(Clone)/Label"));
 	}
 
 	[Fact]
@@ -151,5 +156,6 @@ public class BluetoothTests
 		Play.Do("tap 1900 1361", "wait 0.1");
 		Assert.Null(GameObject.Find("Test_UIConnect"));
 		Assert.NotNull(GameObject.Find("Controller"));
+		Assert.True(Play.Shows("button", "0.3"));
 	}
 }

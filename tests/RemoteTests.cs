@@ -30,6 +30,7 @@ public class RemoteTests
 	[InlineData(638, 497, 1, 6, 1, 3)]
 	[InlineData(238, 497, 1, 3, 1, 6)]
 	[InlineData(428, 297, 1, 22, 1, 22)]
+	[InlineData(438, 297, 1, 22, 1, 22)]
 	[InlineData(288, 447, 1, 2, 1, 5)]
 	[InlineData(418, 447, 1, 0, 1, 0)]
 	[InlineData(440, 497, 1, 0, 1, 0)]
@@ -129,6 +130,9 @@ public class RemoteTests
 
 		Play.Do("touch 0 Ended 300 700");
 		Assert.Equal(new[] { 1, 0, 1, 0, 0, 0, 255 }, Play.LastFrame());
+
+		Play.Do("touch 0 Began 300 700", "touch 0 Moved 300 500", "wait 0.3");
+		Assert.Equal(new[] { 1, 26, 1, 26, 0, 0, 255 }, Play.LastFrame());
 	}
 
 	[Fact]
