@@ -126,7 +126,7 @@ namespace Example
 
 		static void Select()
 		{
-			if (GameObject.Find("MusicControl") == null) Music();
+			Music();
 
 			UI_Select select = Art(Obj("UI_Select", null).AddComponent<UI_Select>());
 			GameObject cam = Obj("Main Camera", null, 0, 0, -10);

@@ -79,7 +79,7 @@ namespace Example
 					Player.Output.WriteLine("robot " + w[1] + " in range");
 					break;
 				case "show":
-					Show(w[1]);
+					Show(string.Join(" ", w, 1, w.Length - 1));
 					break;
 				case "screen":
 					Screen();

@@ -62,6 +62,10 @@ public class ScreensTests
 		Object[] music = Object.FindObjectsOfType(typeof(MusicControl));
 		Assert.Single(music);
 		Assert.True(((MusicControl)music[0]).sourceBGM.isPlaying);
+
+		Play.Do("tap 625 768", "wait 2", "tap 1828 74", "wait 0.1", "tap 348 356", "wait 0.1", "tap 200 1462", "wait 0.1");
+		Assert.Equal("2_select", Player.loadedLevel);
+		Assert.Equal(music, Object.FindObjectsOfType(typeof(MusicControl)));
 	}
 
 	[Fact]
@@ -71,8 +75,9 @@ public class ScreensTests
 		Play.Do("tap 1000 100", "wait 2");
 		Assert.Empty(GUI.lastFrame);
 
-		Play.Do("tap 1423 768", "wait 2");
+		Play.Do("tap 1423 768", "wait 2", "show Main Camera");
 		Assert.Equal(GameObject.Find("mTech").transform.position, GameObject.Find("Main Camera").transform.position);
+		Assert.Contains("Main Camera: active, position " + GameObject.Find("mTech").transform.position, Play.Log.ToString());
 		Assert.True(Active("bot1_0") && Active("mTechBG"));
 		Assert.True(Play.Shows("texture", "mBlueInfoTexture[0]"));
 
