@@ -90,6 +90,7 @@ public class DeviceList : MonoBehaviour {
 		if(bIsDisconnectTimeout)//connection with device timeout, hide the animation. display default icon
 		{
 			bIsDisconnectTimeout = false;
+			EnableConnectingAnimation(false, iPrevSelectIndex);
 		}
 		
 		if(Application.platform == RuntimePlatform.OSXEditor
@@ -351,6 +352,12 @@ public class DeviceList : MonoBehaviour {
 		|| Application.platform == RuntimePlatform.WindowsEditor){
 	//register a timer to handle connect timeout,in case connect to device failed, use timer 
 		float fWaitConnectTimeout = 5.0f;//waiting connect time out 5 seconds
+		// A timer still waiting for an earlier selection is released here, so its callback cannot
+		// dispose the new one.
+		if(ConnectTimer != null)
+		{
+			ConnectTimer.Dispose();
+		}
 		// Editor only, a single 5000 ms shot with a period of 0, so it never repeats.
 		ConnectTimer = new System.Threading.Timer(new System.Threading.TimerCallback(ConnectTimeoutCBK), this, (int)fWaitConnectTimeout * 1000, 0);
 		}
@@ -427,8 +434,7 @@ public class DeviceList : MonoBehaviour {
 		sDevName = "device" + iIndex.ToString() + "(Clone)" + "/" + "connectingAnimationObj";
 		}else
 		{
-		// Hiding finds the first object named "AnimationObj" in the scene, not the one for iIndex.
-		sDevName = "AnimationObj";	
+		sDevName = "device" + iIndex.ToString() + "(Clone)" + "/" + "connectingAnimationObj/AnimationObj";
 		}
 		Debug.Log("sdevname= " + sDevName);
 		GameObject mDevObj = GameObject.Find(sDevName);

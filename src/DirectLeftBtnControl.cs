@@ -246,7 +246,7 @@ public class DirectLeftBtnControl : MonoBehaviour {
 	private void HideCBK(){
 		ChangeBtnDisplay();
 		this.Left_1_Btn.gameObject.transform.localPosition = Vector3.zero;
-		this.Left_1_Btn.gameObject.transform.localPosition = Vector3.zero;
+		this.Left_2_Btn.gameObject.transform.localPosition = Vector3.zero;
 		bIsDirectGroupShowed = false;
 	}
 	

@@ -242,7 +242,7 @@ public class DirectRightBtnControl : MonoBehaviour {
 	private void HideCBK(){
 		ChangeBtnDisplay();
 		this.Right_1_Btn.gameObject.transform.localPosition = Vector3.zero;
-		this.Right_1_Btn.gameObject.transform.localPosition = Vector3.zero;
+		this.Right_2_Btn.gameObject.transform.localPosition = Vector3.zero;
 		bIsDirectGroupShowed = false;
 	}
 	

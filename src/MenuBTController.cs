@@ -15,6 +15,8 @@ public class MenuBTController : MonoBehaviour {
 	static System.Threading.Timer BTBlinkTimer;
 	private static bool bBlink = true;
 	private static bool bIsScaned = false;
+	private static bool bIsConnectOKHide = false;
+	private static readonly object BTBlinkLock = new object();
 
 	private static System.Threading.Timer ScanTimer;
 
@@ -56,14 +58,21 @@ public class MenuBTController : MonoBehaviour {
             PopList();
 		}
 
+		// Set by ConnectOKHideListTimeCBK on the timer thread; the list is hidden here.
+		if(bIsConnectOKHide){
+			bIsConnectOKHide = false;
+			DeviceList.GetInstance().HideDeviceList();
+		}
 
 		// Once a device is connected, blinking stops and the icon only mirrors play state.
 		if(OctopusWrapper.Instance.pCurrentDevice != null){
 			//Kill BTBlinkTimer
-			if(BTBlinkTimer != null)
-			{
-				BTBlinkTimer.Dispose();
-				BTBlinkTimer = null;		    
+			lock(BTBlinkLock){
+				if(BTBlinkTimer != null)
+				{
+					BTBlinkTimer.Dispose();
+					BTBlinkTimer = null;		    
+				}
 			}
 
 			if(ProgrammingPlayControl.GetInstance().BIsPlaying){
@@ -208,7 +217,7 @@ public class MenuBTController : MonoBehaviour {
 	{
 		Debug.Log("ConnectOKHideListTimeCBK");
 		ConnectOKHideListTimer.Dispose();
-		DeviceList.GetInstance().HideDeviceList();
+		bIsConnectOKHide = true;
 	}
 
 
@@ -231,9 +240,13 @@ public class MenuBTController : MonoBehaviour {
 	
 	private static void BTBlinkTimerCbk(System.Object Obj)
 	{	
-		BTBlinkTimer.Dispose();
-		bBlink = !bBlink;
-		BTBlinkTimer = new Timer(new TimerCallback(BTBlinkTimerCbk), Obj, 500, 0);
+		lock(BTBlinkLock){
+			// Update may have killed the timer after this callback started.
+			if(BTBlinkTimer == null) return;
+			BTBlinkTimer.Dispose();
+			bBlink = !bBlink;
+			BTBlinkTimer = new Timer(new TimerCallback(BTBlinkTimerCbk), Obj, 500, 0);
+		}
 	}
 
 	void OnClick(){

@@ -246,6 +246,11 @@ public class ProgrammingPlayControl : MonoBehaviour {
 	void FrameReadyStartPlay()
 	{
         Debug.Log("FrameReadytoPlay");
+        // A Stop during the start animation has ended playback already.
+        if(!bIsPlaying)
+        {
+            return;
+        }
         // The selected block's command goes out as soon as the frame is in place, before the first
         // interval elapses.
         ProgrammingControl.GetInstance().SendPWMCmdbyIndex(ProgrammingBlockControl.iSelectedIndex);

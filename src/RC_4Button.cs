@@ -173,17 +173,17 @@ public class RC_4Button : MonoBehaviour
 
 
 		// Maps 1..100 onto 18..100 while keeping the sign, e.g. 50 becomes 18 + 0.5 * 82 = 59.
-		if (motor1 >= 0) {
+		if (motor1 > 0) {
 			motor1 = (int)(minVal + (motor1 / 100f) * (100 - minVal));
-		} else {
+		} else if (motor1 < 0) {
 			motor1 = -motor1;
 			motor1 = (int)(minVal + (motor1 / 100f) * (100 - minVal));
 			motor1 = -motor1;
 		}
 
-		if (motor2 >= 0) {
+		if (motor2 > 0) {
 			motor2 = (int)(minVal + (motor2 / 100f) * (100 - minVal));
-		} else {
+		} else if (motor2 < 0) {
 			motor2 = -motor2;
 			motor2 = (int)(minVal + (motor2 / 100f) * (100 - minVal));
 			motor2 = -motor2;
@@ -414,8 +414,8 @@ public class RC_4Button : MonoBehaviour
 				index = i;
 			}
 
-			// The mouse check lets a mouse click act as a touch.
-			if(phase == TouchPhase.Began || Input.GetMouseButtonDown(0))
+			// The mouse mirrors the first touch, so its check counts for that touch only.
+			if(phase == TouchPhase.Began || (i == 0 && Input.GetMouseButtonDown(0)))
 				
 			{
 				if (pos_button_catch.Contains (touchPosition)) 
@@ -458,7 +458,7 @@ public class RC_4Button : MonoBehaviour
 
 				}
 			}
-			else if(phase == TouchPhase.Ended || Input.GetMouseButtonUp(0))
+			else if(phase == TouchPhase.Ended || (i == 0 && Input.GetMouseButtonUp(0)))
 			{
 				if (button_kick_state == 1 && button_kick_finger == fingerId) {
 					button_kick_state = 0;
@@ -796,14 +796,14 @@ public class RC_4Button : MonoBehaviour
 
 	/// <summary>
 	/// Turns screen pixels, with y from the bottom, into virtual units with y from the top, e.g. y
-	/// 0 at height 768 becomes 1689.6.
+	/// 0 at height 768 becomes 1536.
 	/// </summary>
 	Vector2 getInputMapping(Vector2 p)
 	{
 		if (Screen.height == 640) {
 			return new Vector2((2.2f * p.x), (2.2f * (640 - p.y)));
 		} else if (Screen.height == 768) {
-			return new Vector2((2.2f * p.x), (2.2f * (768 - p.y)));
+			return new Vector2((2.0f * p.x), (2.0f * (768 - p.y)));
 		} else if (Screen.height == 1536) {
 			return new Vector2 (p.x, (1536 - p.y));
 		} else if(Screen.width == 1920){

@@ -123,19 +123,19 @@ public class RC_Solo_3Button : MonoBehaviour {
 			motor2 = (int) (motor2 * motorFactor);
 		}
 
-		// Rescales 0..100 onto minVal..100 so any nonzero command clears the motor's dead band.
-		// Example: 50 -> 24 + 0.5 * 76 = 62.
-		if (motor1 >= 0) {
+		// Rescales 1..100 onto minVal..100 so any nonzero command clears the motor's dead band;
+		// 0 stays 0. Example: 50 -> 24 + 0.5 * 76 = 62.
+		if (motor1 > 0) {
 			motor1 = (int) (minVal + motor1 / 100f * (100 - minVal));
-		} else {
+		} else if (motor1 < 0) {
 			motor1 = -motor1;
 			motor1 = (int) (minVal + motor1 / 100f * (100 - minVal));
 			motor1 = -motor1;
 		}
 
-		if (motor2 >= 0) {
+		if (motor2 > 0) {
 			motor2 = (int) (minVal + motor2 / 100f * (100 - minVal));
-		} else {
+		} else if (motor2 < 0) {
 			motor2 = -motor2;
 			motor2 = (int) (minVal + motor2 / 100f * (100 - minVal));
 			motor2 = -motor2;
@@ -328,7 +328,7 @@ public class RC_Solo_3Button : MonoBehaviour {
 				idx = i;
 			}
 
-			if (phase == TouchPhase.Began || Input.GetMouseButtonDown (0)) {
+			if (phase == TouchPhase.Began || (i == 0 && Input.GetMouseButtonDown (0))) {
 				if (pos_button_kick.Contains (p)) {
 					button_kick_state = 1;
 					button_kick_finger = fd;
@@ -345,7 +345,7 @@ public class RC_Solo_3Button : MonoBehaviour {
 					basetime = Time.time;
 					onTurbo(true);
 				}
-			} else if (phase == TouchPhase.Ended || Input.GetMouseButtonUp (0)) {
+			} else if (phase == TouchPhase.Ended || (i == 0 && Input.GetMouseButtonUp (0))) {
 				if ( button_kick_state == 1 && button_kick_finger == fd ) {
 					button_kick_state = 0;
 					Debug.Log ("button kick released");

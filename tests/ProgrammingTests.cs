@@ -209,6 +209,11 @@ public class ProgrammingTests
 		Assert.False(ProgrammingPlayControl.GetInstance().BIsPlaying);
 		Assert.Equal(new[] { 1, 0, 1, 0, 1, 0, 15 }, Play.LastFrame());
 		Assert.Equal("program_play", Play.Sprite("PlayBtn"));
+
+		Play.Do("click PlayBtn", "click PlayBtn");
+		int sent = frames.Count;
+		Play.Do("wait 0.8");
+		Assert.Equal(sent, frames.Count);
 	}
 
 	[Fact]

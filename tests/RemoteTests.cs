@@ -31,7 +31,7 @@ public class RemoteTests
 	[InlineData(238, 497, 1, 3, 1, 6)]
 	[InlineData(428, 297, 1, 22, 1, 22)]
 	[InlineData(438, 297, 1, 22, 1, 22)]
-	[InlineData(288, 447, 1, 2, 1, 5)]
+	[InlineData(288, 447, 1, 0, 1, 5)]
 	[InlineData(418, 447, 1, 0, 1, 0)]
 	[InlineData(440, 497, 1, 0, 1, 0)]
 	public void EachQuadrantDeadZoneAndPullBackHasItsLevels(float x, float y, int e1, int m1, int e2, int m2)
@@ -39,6 +39,14 @@ public class RemoteTests
 		Remote("RC_4Button", null);
 		Play.Do("touch 0 Began " + x + " " + y, "wait 0.4");
 		Assert.Equal(new[] { e1, m1, e2, m2, 0, 0, 100 }, Play.LastFrame());
+	}
+
+	[Fact]
+	public void OnA768PixelHighScreenATouchHitsTheButtonWhereItIsDrawn()
+	{
+		Remote("RC_4Button", () => { Screen.width = 1024; Screen.height = 768; });
+		Play.Do("tap 900 631");
+		Assert.Equal(new[] { 0, 0, 0, 0, 1, 29, 255 }, Play.LastFrame());
 	}
 
 	[Fact]
@@ -133,6 +141,9 @@ public class RemoteTests
 
 		Play.Do("touch 0 Began 300 700", "touch 0 Moved 300 500", "wait 0.3");
 		Assert.Equal(new[] { 1, 26, 1, 26, 0, 0, 255 }, Play.LastFrame());
+
+		Play.Do("touch 0 Moved 150 650", "wait 0.3");
+		Assert.Equal(new[] { 1, 0, 1, 9, 0, 0, 255 }, Play.LastFrame());
 	}
 
 	[Fact]
