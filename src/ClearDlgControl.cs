@@ -45,7 +45,7 @@ public class ClearDlgControl : MonoBehaviour {
 		}else
 		{
 			// Shown means moved to the world origin over one second.
-			iTween.MoveTo(gameObject,new Vector3(0,0,0),1.0f);
+			iTween.MoveTo(gameObject,Vector3.zero,1.0f);
 		}
 		
 	}

@@ -96,9 +96,9 @@ public class DeviceList : MonoBehaviour {
 		if(Application.platform == RuntimePlatform.OSXEditor
 		|| Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			// In the editor, connection is polled here. State value 2 together with a current
-			// device ends the wait.
-			if(bIsConnecting && OctopusWrapper.Instance.GetBTState() == 2/*connected*/&& (OctopusWrapper.Instance.pCurrentDevice != null))
+			// In the editor, connection is polled here. The connected state together with a
+			// current device ends the wait.
+			if(bIsConnecting && OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_CONNECT_DEVICE && (OctopusWrapper.Instance.pCurrentDevice != null))
 			{
 				bIsConnecting = false;
 				if(ConnectTimer != null)
@@ -507,7 +507,6 @@ public class DeviceList : MonoBehaviour {
 	{
 		Debug.Log("ClearDeviceList");
 		ScrollBarObj.SetActive(false);
-		string ScrollViewObjName =  "SrollViewObj" + "(Clone)";
 		
 			if(null == mScrollViewObj)
 			{

@@ -15,7 +15,7 @@ public class DeviceListBtnController : MonoBehaviour {
 	
 	private static int iDesireIndex = -1;
 	
-	private static string iDesireName;
+	private static string sDesireName;
 	
 	public static DeviceListBtnController GetInstance()
 	{
@@ -37,7 +37,7 @@ public class DeviceListBtnController : MonoBehaviour {
 		
 		iDesireIndex = -1;
 		
-		iDesireName = null;
+		sDesireName = null;
 	}
 	
 	void Update()
@@ -45,16 +45,16 @@ public class DeviceListBtnController : MonoBehaviour {
 		if(bIsWaitConnect)
 		{
 			// The flag is cleared first so the stored target is connected only once.
-			if(OctopusWrapper.Instance.GetBTState() == 3)
+			if(OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_DISCONNECT_DEVICE)
 			{
 				bIsWaitConnect = false;
 				
 				if(null != MenuBTController.GetInstance())
 				{
-					MenuBTController.GetInstance().Connect(iDesireName);
+					MenuBTController.GetInstance().Connect(sDesireName);
 				}
 				
-				DeviceList.GetInstance().ConnectingAction(iDesireIndex, iDesireName);
+				DeviceList.GetInstance().ConnectingAction(iDesireIndex, sDesireName);
 			}
 		}
 	}
@@ -63,9 +63,9 @@ public class DeviceListBtnController : MonoBehaviour {
 	{
 		Debug.Log("DeviceListBtnController OnClick " + index + " name=" + name);
 		
-		if(  OctopusWrapper.Instance.GetBTState() == 1 || 
-			 OctopusWrapper.Instance.GetBTState() == 2 ||
-			 OctopusWrapper.Instance.GetBTState() == 3
+		if(  OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_SCAN_STOP || 
+			 OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_CONNECT_DEVICE ||
+			 OctopusWrapper.Instance.GetBTState() == (int)OctEvents.BT_DISCONNECT_DEVICE
 		  )
 		{
 			// Index stays -1 unless set, so entries like the refresh button skip connecting.
@@ -82,7 +82,7 @@ public class DeviceListBtnController : MonoBehaviour {
 						
 						DeviceListBtnController.iDesireIndex = index;
 						
-						DeviceListBtnController.iDesireName = name;
+						DeviceListBtnController.sDesireName = name;
 						
 						if(null != MenuBTController.GetInstance())
 						{	

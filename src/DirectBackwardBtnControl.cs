@@ -29,41 +29,41 @@ public class DirectBackwardBtnControl : MonoBehaviour {
 		
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int logic_code_index =ProgrammingBlockControl.iSelectedIndex;
-		int block_num = 0;
+		int iBrickIndex = (int)ProgrammingControl.Action.way;
 		
 		
 		// A one-block selection flips just that block between backward (2) and none (0).
 		if(DragFrameControl.iFrameGap== 1)
 		{
-			if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==2)
+			if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.backward)
 			{
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 			}
 			else
 			{
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,2);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.backward);
 			}
 		}
 		else
 		{
 			// For a range, the toggle only clears when every block in the range already shares one
 			// display index and that index is backward; any mixed range is set to backward.
-			bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+			bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 			if(bIsAllSame)
 			{
-				int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-				if(iDirectIndex!=2)
+				int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+				if(iDirectIndex!=(int)ProgrammingControl.Way.backward)
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,2);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.backward);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 				}
 			}
 			else
 			{
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,2);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.backward);
 			}
 		}
 	}

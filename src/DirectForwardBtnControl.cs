@@ -27,40 +27,40 @@ public class DirectForwardBtnControl : MonoBehaviour {
 		
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int logic_code_index =ProgrammingBlockControl.iSelectedIndex;
-		int block_num = 0;
+		int iBrickIndex = (int)ProgrammingControl.Action.way;
 		
 		// One block flips between forward (1) and none (0).
 		if(DragFrameControl.iFrameGap== 1)
 		{
-			if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==1)
+			if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.forward)
 			{
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 			}
 			else
 			{
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,1);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.forward);
 			}
 		}
 		else
 		{
 			// A range whose blocks all already show forward is cleared to 0; any other range is
 			// set to forward.
-			bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+			bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 			if(bIsAllSame)
 			{
-				int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-				if(iDirectIndex!=1)
+				int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+				if(iDirectIndex!=(int)ProgrammingControl.Way.forward)
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,1);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.forward);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 				}
 			}
 			else
 			{
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,1);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.forward);
 			}
 		}
 	}

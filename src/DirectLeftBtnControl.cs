@@ -73,7 +73,7 @@ public class DirectLeftBtnControl : MonoBehaviour {
 		
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int logic_code_index =ProgrammingBlockControl.iSelectedIndex;
-		int block_num = 0;
+		int iBrickIndex = (int)ProgrammingControl.Action.way;
 		
 		// Until a state is chosen, a click only opens or closes the group and no block is changed.
 		if(iLeftState == 0)
@@ -94,33 +94,33 @@ public class DirectLeftBtnControl : MonoBehaviour {
 			// block or a range.
 			if(DragFrameControl.iFrameGap== 1)
 			{
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==3)
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.left1)
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,3);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.left1);
 				}
 			}
 			else
 			{
-				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 				if(bIsAllSame)
 				{
-					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-					if(iDirectIndex!=3)
+					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+					if(iDirectIndex!=(int)ProgrammingControl.Way.left1)
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,3);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.left1);
 					}
 					else
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 					}
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,3);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.left1);
 				}
 			}
 		}
@@ -129,33 +129,33 @@ public class DirectLeftBtnControl : MonoBehaviour {
 			// Any state other than 0 or 1 toggles rotate left (4).
 			if(DragFrameControl.iFrameGap== 1)
 			{
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==4)
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.left2)
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,4);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.left2);
 				}
 			}
 			else
 			{
-				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 				if(bIsAllSame)
 				{
-					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-					if(iDirectIndex!=4)
+					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+					if(iDirectIndex!=(int)ProgrammingControl.Way.left2)
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,4);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.left2);
 					}
 					else
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 					}
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,4);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.left2);
 				}
 			}
 		}

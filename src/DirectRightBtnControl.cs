@@ -71,7 +71,7 @@ public class DirectRightBtnControl : MonoBehaviour {
 		
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int logic_code_index =ProgrammingBlockControl.iSelectedIndex;
-		int block_num = 0;
+		int iBrickIndex = (int)ProgrammingControl.Action.way;
 		
 		// With no state chosen, a click only toggles the group open or closed and no block is
 		// edited.
@@ -92,33 +92,33 @@ public class DirectRightBtnControl : MonoBehaviour {
 			// than cleared.
 			if(DragFrameControl.iFrameGap== 1)
 			{
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==5)
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.right1)
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,5);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.right1);
 				}
 			}
 			else
 			{
-				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 				if(bIsAllSame)
 				{
-					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-					if(iDirectIndex!=5)
+					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+					if(iDirectIndex!=(int)ProgrammingControl.Way.right1)
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,5);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.right1);
 					}
 					else
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 					}
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,5);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.right1);
 				}
 			}
 		}
@@ -127,33 +127,33 @@ public class DirectRightBtnControl : MonoBehaviour {
 			// Any other state toggles rotate right (6).
 			if(DragFrameControl.iFrameGap== 1)
 			{
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,block_num)==6)
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex)==(int)ProgrammingControl.Way.right2)
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,0);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,0);
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,block_num,6);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(logic_code_index,iBrickIndex,(int)ProgrammingControl.Way.right2);
 				}
 			}
 			else
 			{
-				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0);
+				bool bIsAllSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex);
 				if(bIsAllSame)
 				{
-					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,0);
-					if(iDirectIndex!=6)
+					int iDirectIndex = ProgrammingControl.GetInstance().GetDisplayIndex(logic_code_index,iBrickIndex);
+					if(iDirectIndex!=(int)ProgrammingControl.Way.right2)
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,6);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.right2);
 					}
 					else
 					{
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,0);
 					}
 				}
 				else
 				{
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,0,6);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(logic_code_index,logic_code_index+DragFrameControl.iFrameGap-1,iBrickIndex,(int)ProgrammingControl.Way.right2);
 				}
 			}
 		}

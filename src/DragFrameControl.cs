@@ -101,7 +101,7 @@ public class DragFrameControl : MonoBehaviour {
 	//初始化的时候，block都隐藏在滑动面板左侧，拉过来显示，所以需进行一次初始化校准。
 	void AlignForInit()
 	{
-	    float iMinDis = float.MaxValue;
+	    float fMinDis = float.MaxValue;
 	    int iIndex = 0;
 	    // The block indices run from 1 to GetTotalBlockNum inclusive. If there are no blocks,
 	    // iIndex stays 0 and block 0 is looked up.
@@ -109,8 +109,8 @@ public class DragFrameControl : MonoBehaviour {
 	    {
 	        Transform eachBlockTrans = ProgrammingControl.GetInstance().GetBLocksArraybyIndex(i).transform;
 	        float curDis = Mathf.Abs(draggablePanelAlignPosXTransform.position.x - eachBlockTrans.position.x);
-	        if (curDis < iMinDis) {
-	            iMinDis = curDis;
+	        if (curDis < fMinDis) {
+	            fMinDis = curDis;
                 iIndex = i;
 	        }
 	    }
@@ -517,15 +517,15 @@ public class DragFrameControl : MonoBehaviour {
 	public void Align()
 	{
 		// 找到离draggablePanelAlignPosXTransform(滑动面版x=0)最近的block
-	    float iMinDis = float.MaxValue;
+	    float fMinDis = float.MaxValue;
 	    int iIndex = 0;
 	    for( int i = 1;i <= ProgrammingControl.GetInstance().GetTotalBlockNum(); i ++ )
 	    {
 	        Transform eachBlockTrans = ProgrammingControl.GetInstance().GetBLocksArraybyIndex(i).transform;
             // 取了绝对值找出距离最近的一个
 	        float curDis = Mathf.Abs(draggablePanelAlignPosXTransform.position.x - eachBlockTrans.position.x);
-	        if (curDis < iMinDis) {
-	            iMinDis = curDis;
+	        if (curDis < fMinDis) {
+	            fMinDis = curDis;
 	            iIndex = i;
 	        }
 	    }
@@ -533,13 +533,11 @@ public class DragFrameControl : MonoBehaviour {
 	    float xOffset = draggablePanelAlignPosXTransform.position.x -
 	        ProgrammingControl.GetInstance().GetBLocksArraybyIndex(iIndex).transform.position.x;
 		// 加上角色框原本所在位置，使得光标和角色框一起移动
-		float temp = mSlicetransfer.position.x + xOffset;
-	    mSlicetransfer.position = new Vector3(temp ,mSlicetransfer.position.y);
+	    mSlicetransfer.position = new Vector3(mSlicetransfer.position.x + xOffset ,mSlicetransfer.position.y);
 
         // 得移动半个block的大小，因为对齐的点在block对应光标左侧还是右侧，这里采取的对齐规则是对光标左侧对齐。
 	    int iBlockWidth = 194;
-		float temp2 =mSlicetransfer.transform.localPosition.x + iBlockWidth / 2;
-	    mSlicetransfer.transform.localPosition = new Vector3(temp2 , mSlicetransfer.transform.localPosition.y);
+	    mSlicetransfer.transform.localPosition = new Vector3(mSlicetransfer.transform.localPosition.x + iBlockWidth / 2 , mSlicetransfer.transform.localPosition.y);
 	}
 
 	//Control ui to play

@@ -31,17 +31,17 @@ public class FuncDrawBtnControl : MonoBehaviour {
 		}
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
         int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
-		int iIndex = 1; //first index
+		int iIndex = (int)ProgrammingControl.Action.ball;
 		// A single block toggles between 1 and 0, and any other value becomes 1.
 		if(DragFrameControl.iFrameGap == 1) // 单个光标，不考虑光标长度
 		{
-            if (ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex, iIndex) == 1)
+            if (ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex, iIndex) == (int)ProgrammingControl.Ball.draw)
             {//恢复原始state
                 ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex, iIndex, 0);
             }
             else
             {//执行吸入
-                ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex, iIndex, 1);
+                ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex, iIndex, (int)ProgrammingControl.Ball.draw);
             }
 		}
 		else // 光标长度非单个
@@ -55,10 +55,10 @@ public class FuncDrawBtnControl : MonoBehaviour {
 			if(isAllthesame)
 			{
 				int iState = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex);
-				if(iState != 1)
+				if(iState != (int)ProgrammingControl.Ball.draw)
 				{
 					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , 1);
+					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , (int)ProgrammingControl.Ball.draw);
 				}
 				else
 				{
@@ -69,7 +69,7 @@ public class FuncDrawBtnControl : MonoBehaviour {
 			else
 			{
 				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, 1);
+				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, (int)ProgrammingControl.Ball.draw);
 			}
 		}
 	}

@@ -32,17 +32,17 @@ public class FuncShootBtnControl : MonoBehaviour {
 		}
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
-		int iIndex = 1; //first index
+		int iIndex = (int)ProgrammingControl.Action.ball;
 		// A single block toggles between 2 and 0, and any other value becomes 2.
 		if(DragFrameControl.iFrameGap == 1)
 		{
-			if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex) == 2)
+			if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex) == (int)ProgrammingControl.Ball.shoot)
 			{//恢复原始state
 				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,0);
 			}
 			else
 			{//执行射击
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,2);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,(int)ProgrammingControl.Ball.shoot);
 			}
 		}
 		else
@@ -54,10 +54,10 @@ public class FuncShootBtnControl : MonoBehaviour {
 			if(isAllthesame)
 			{
 				int iState = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex);
-				if(iState != 2)
+				if(iState != (int)ProgrammingControl.Ball.shoot)
 				{
 					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , 2);
+					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , (int)ProgrammingControl.Ball.shoot);
 				}
 				else
 				{
@@ -68,7 +68,7 @@ public class FuncShootBtnControl : MonoBehaviour {
 			else
 			{
 				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, 2);
+				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, (int)ProgrammingControl.Ball.shoot);
 			}
 		}
 	}

@@ -32,17 +32,17 @@ public class FuncTurboBtnControl : MonoBehaviour {
 		}
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 		int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
-		int iIndex = 2; //second index
+		int iIndex = (int)ProgrammingControl.Action.turbo;
 		// A single block toggles between 1 and 0, and any other value becomes 1.
 		if(DragFrameControl.iFrameGap == 1)
 		{
-			if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex) == 1)
+			if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex) == (int)ProgrammingControl.Turbo.enable)
 			{//恢复原始state
 				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,0);
 			}
 			else
 			{//执行turbo
-				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,1);
+				ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,iIndex,(int)ProgrammingControl.Turbo.enable);
 			}
 		}
 		else
@@ -55,10 +55,10 @@ public class FuncTurboBtnControl : MonoBehaviour {
 			if(isAllthesame)
 			{
 				int iState = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,iIndex);
-				if(iState != 1)
+				if(iState != (int)ProgrammingControl.Turbo.enable)
 				{
 					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , 1);
+					                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex , (int)ProgrammingControl.Turbo.enable);
 				}
 				else
 				{
@@ -69,7 +69,7 @@ public class FuncTurboBtnControl : MonoBehaviour {
 			else
 			{
 				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity (iSelectedIndex,
-				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, 1);
+				                                                     iSelectedIndex + DragFrameControl.iFrameGap - 1, iIndex, (int)ProgrammingControl.Turbo.enable);
 			}
 		}
 	}

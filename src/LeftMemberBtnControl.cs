@@ -35,7 +35,7 @@ public class LeftMemberBtnControl : MonoBehaviour {
 		// Runs before the selection is read so the block index below reflects the current frame
 		// box.
 		ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
-		int iSelelectedIndex = ProgrammingBlockControl.iSelectedIndex;
+		int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
 
 		if(gameObject.name.Equals("Rotate_left_1")){
 
@@ -44,29 +44,29 @@ public class LeftMemberBtnControl : MonoBehaviour {
 			// A gap of 1 means a single block is selected; display index 3 toggles back to 0 when
 			// clicked again.
 			if(DragFrameControl.iFrameGap == 1){
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelelectedIndex,0) == 3){
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelelectedIndex,0,0);
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0) == (int)ProgrammingControl.Way.left1){
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,0,0);
 				} else {
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelelectedIndex,0,3);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,0,(int)ProgrammingControl.Way.left1);
 				}
 			}
 			else{
 				// For a range, e.g. index 5 with gap 3, blocks 5 to 7 are checked and set
 				// together.
-				bool bIsSameSprite = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0);
+				bool bIsSameSprite = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0);
 				
 				
 				// Only a range already all at 3 toggles back to 0; a mixed range is always forced
 				// to 3.
 				if(bIsSameSprite){
-					int iDIsplayIndexTemp = ProgrammingControl.GetInstance().GetDisplayIndex(iSelelectedIndex,0);
-					if(iDIsplayIndexTemp != 3){
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,3);
+					int iDisplayIndex = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0);
+					if(iDisplayIndex != (int)ProgrammingControl.Way.left1){
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,(int)ProgrammingControl.Way.left1);
 					} else {
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,0);
 					}
 				} else {
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,3);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,(int)ProgrammingControl.Way.left1);
 				}
 
 			}
@@ -76,25 +76,25 @@ public class LeftMemberBtnControl : MonoBehaviour {
 
 			DirectLeftBtnControl.GetInstance().HideLeftGroupBtns(2);
 			if(DragFrameControl.iFrameGap == 1){
-				if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelelectedIndex,0) == 4){
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelelectedIndex,0,0);
+				if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0) == (int)ProgrammingControl.Way.left2){
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,0,0);
 				} else {
-					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelelectedIndex,0,4);
+					ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,0,(int)ProgrammingControl.Way.left2);
 				}
 			}
 			else{
-				bool bIsSameSprite = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0);
+				bool bIsSameSprite = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0);
 				
 				
 				if(bIsSameSprite){
-					int iDIsplayIndexTemp = ProgrammingControl.GetInstance().GetDisplayIndex(iSelelectedIndex,0);
-					if(iDIsplayIndexTemp != 4){
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,4);
+					int iDisplayIndex = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0);
+					if(iDisplayIndex != (int)ProgrammingControl.Way.left2){
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,(int)ProgrammingControl.Way.left2);
 					} else {
-						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,0);
+						ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,0);
 					}
 				} else {
-					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelelectedIndex,iSelelectedIndex + DragFrameControl.iFrameGap - 1,0,4);
+					ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap - 1,0,(int)ProgrammingControl.Way.left2);
 				}
 				
 			}

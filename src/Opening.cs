@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class opening : MonoBehaviour {
 
-	private bool tempBool = true;
+	private bool assembleSoundPending = true;
 
 	public Transform eye;
 	public Transform elephant;
@@ -43,8 +43,8 @@ public class opening : MonoBehaviour {
 	private Quaternion[] gatherObjPartRotationOri;
 	
 	
-	Vector3 tempPoint;
-	Vector3 tempPoint2;
+	Vector3 eyeExplosionPosition;
+	Vector3 robotExplosionPosition;
 	
 	private MusicControl mControl;
 
@@ -54,8 +54,8 @@ public class opening : MonoBehaviour {
 		
 		
 		
-		GameObject a = GameObject.Find("MusicControl");
-		mControl = (MusicControl)a.GetComponent("MusicControl");
+		GameObject musicControlObj = GameObject.Find("MusicControl");
+		mControl = (MusicControl)musicControlObj.GetComponent("MusicControl");
 		mControl.playBGM( MusicControl.eBGM.MAIN, true );
 		
 		
@@ -139,8 +139,8 @@ public class opening : MonoBehaviour {
 				
 				mControl.playSE( MusicControl.eSE.TANK_LAUNCH, false);
 
-				((Transform)firstLaserObj.transform).rigidbody.isKinematic = true;
-				ParticleEmitter laser1 = (ParticleEmitter)(firstLaserObj.transform.FindChild("HelixBase")).particleEmitter;
+				firstLaserObj.transform.rigidbody.isKinematic = true;
+				ParticleEmitter laser1 = firstLaserObj.transform.FindChild("HelixBase").particleEmitter;
 				laser1.emit =false;
 				return;
 			}
@@ -149,7 +149,7 @@ public class opening : MonoBehaviour {
 				smallRobot.gameObject.SetActive(true);
 				if (timePass > 2f)
 				{
-					ParticleEmitter laser2 = (ParticleEmitter)(firstLaserObj.transform.FindChild("AcidFlash")).particleEmitter;
+					ParticleEmitter laser2 = firstLaserObj.transform.FindChild("AcidFlash").particleEmitter;
 					laser2.emit =false;
 				}
 			}
@@ -158,7 +158,6 @@ public class opening : MonoBehaviour {
 				// Camera shake: small random offsets on eye every frame. cameraR3 is computed but
 				// not applied.
 				Vector3 tempLocalPos = eye.localPosition;
-				Vector3 tempLocalPos2 = smallRobot.localPosition;
 				
 				float cameraR1 = Random.Range (-0.01f, 0.01f)*0.6f;
 				float cameraR2 = Random.Range (-0.007f, 0.013f)*0.2f;
@@ -189,8 +188,8 @@ public class opening : MonoBehaviour {
 					
 					// Restores the positions saved when state 10 began, undoing the shake and the
 					// fall before the parts fly apart.
-					eye.localPosition = tempPoint;
-					smallRobot.localPosition = tempPoint2;
+					eye.localPosition = eyeExplosionPosition;
+					smallRobot.localPosition = robotExplosionPosition;
 					
 					mControl.playSE( MusicControl.eSE.PYO, false);
 					
@@ -217,17 +216,17 @@ public class opening : MonoBehaviour {
 						}
 					}
 					
-					ParticleEmitter laser = (ParticleEmitter)(firstLaserObj.transform.FindChild("AcidFlash")).particleEmitter;
+					ParticleEmitter laser = firstLaserObj.transform.FindChild("AcidFlash").particleEmitter;
 					laser.emit = false;
 				}
 				else if (timePass > 1)
 				{
-					// Each frame eye moves halfway back toward tempPoint, which eases out the
+					// Each frame eye moves halfway back toward eyeExplosionPosition, which eases out the
 					// shake during the second second.
 					Vector3 midPoint = new Vector3(
-						(eye.localPosition.x + tempPoint.x)/2,
-						(eye.localPosition.y + tempPoint.y)/2,
-						(eye.localPosition.z + tempPoint.z)/2);
+						(eye.localPosition.x + eyeExplosionPosition.x)/2,
+						(eye.localPosition.y + eyeExplosionPosition.y)/2,
+						(eye.localPosition.z + eyeExplosionPosition.z)/2);
 					eye.localPosition = midPoint;
 				}
 				return;
@@ -257,7 +256,7 @@ public class opening : MonoBehaviour {
 					
 					firstLaserObj.transform.position = robotExpoPoint.position;
 					
-					ParticleEmitter tempLaserParticle = (ParticleEmitter)(firstLaserObj.transform.FindChild("AcidFlash")).particleEmitter;
+					ParticleEmitter tempLaserParticle = firstLaserObj.transform.FindChild("AcidFlash").particleEmitter;
 					tempLaserParticle.emit = true;
 					
 					openingTime = Time.time;
@@ -284,19 +283,19 @@ public class opening : MonoBehaviour {
 					}
 				}
 				
-				// tempBool makes the sound play once only.
-				if (tempBool && timePass > 3.5f)
+				// The flag makes the sound play once only.
+				if (assembleSoundPending && timePass > 3.5f)
 				{
 					mControl.playSE( MusicControl.eSE.ASSEMBLE, false);
-					tempBool = false;
+					assembleSoundPending = false;
 				}
 			}
 			else if (openingState == 13)
 			{
-				ParticleEmitter tempTarget = (ParticleEmitter)(firePoint.FindChild("OuterCore")).particleEmitter;
+				ParticleEmitter tempTarget = firePoint.FindChild("OuterCore").particleEmitter;
 				tempTarget.emit = false;
 				
-				ParticleEmitter laser = (ParticleEmitter)(firstLaserObj.transform.FindChild("AcidFlash")).particleEmitter;
+				ParticleEmitter laser = firstLaserObj.transform.FindChild("AcidFlash").particleEmitter;
 				laser.emit = false;
 			}
 			else if (openingState == 14)
@@ -347,8 +346,8 @@ public class opening : MonoBehaviour {
 					
 					// Pose saved at the moment of the explosion; state 10 returns to it when it
 					// ends.
-					tempPoint = eye.localPosition;
-					tempPoint2 = smallRobot.localPosition;
+					eyeExplosionPosition = eye.localPosition;
+					robotExplosionPosition = smallRobot.localPosition;
 				}
 				else if (openingState == 18)
 				{

@@ -400,8 +400,8 @@ public class ProgrammingControl : MonoBehaviour {
     /// </summary>
     private void CheckFlagValue()
     {
-        float fMax1 = float.MaxValue;
-        float fMax2 = float.MaxValue;
+        float fMinDiff1 = float.MaxValue;
+        float fMinDiff2 = float.MaxValue;
         int iLeftIndex = 0;
         int iRightIndex = 0;
 
@@ -413,14 +413,14 @@ public class ProgrammingControl : MonoBehaviour {
             float Diff1 = Mathf.Abs(mLeftFlag.transform.position.x - BlockTransform.position.x);
             float Diff2 = Mathf.Abs(mRightFlag.transform.position.x - BlockTransform.position.x);
             
-            if(Diff1 < fMax1)
+            if(Diff1 < fMinDiff1)
             {
-                fMax1 = Diff1;
+                fMinDiff1 = Diff1;
                 iLeftIndex = i;
             }
-            if(Diff2 < fMax2)
+            if(Diff2 < fMinDiff2)
             {
-                fMax2 = Diff2;
+                fMinDiff2 = Diff2;
                 iRightIndex = i;
             }
         }

@@ -266,7 +266,6 @@ public class ProgrammingPlayControl : MonoBehaviour {
             return;
         }
             float lastblockx = ProgrammingControl.GetInstance().GetBLocksArraybyIndex(ProgrammingControl.GetInstance().GetTotalBlockNum()).transform.position.x;
-            string fxstring = lastblockx.ToString("F1");
             // Once the last block is left of the right flag, scrolling turns off and the frame
             // moves instead.
             if(lastblockx < mRightFlagTrans.position.x)
@@ -332,8 +331,7 @@ public class ProgrammingPlayControl : MonoBehaviour {
     {
     // Elapsed time is steps times interval, so 6 steps at 0.5 s show 3.00.
     float fPlaytime = iCount* fInterval;
-	   string result = fPlaytime.ToString("F2");
-	   mRunTimeLabel.text = result;
+	   mRunTimeLabel.text = fPlaytime.ToString("F2");
 	}
     /// <summary>
     /// Instant version of the InitFrameBox scroll, used while editing: margin of three blocks,

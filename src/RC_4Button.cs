@@ -660,16 +660,16 @@ public class RC_4Button : MonoBehaviour
 		// Motor commands are limited to one per joystickUpdateTime, whatever the frame rate.
 		if (lastDistance >= 0) {
 			// Handle joystick
-			float time2 = Time.time;
-			if (time2 - joystickBaseTime >= this.joystickUpdateTime) {
-				joystickBaseTime = time2;
+			float curTime = Time.time;
+			if (curTime - joystickBaseTime >= this.joystickUpdateTime) {
+				joystickBaseTime = curTime;
 				this.onJoystickMove (lastPoint, (lastDistance / joystickArea * 100));
 			}
 		} else if (lastDistance == -1) {
 			// Handle joystick
-			float time2 = Time.time;
-			if (time2 - joystickBaseTime >= this.joystickUpdateTime) {
-				joystickBaseTime = time2;
+			float curTime = Time.time;
+			if (curTime - joystickBaseTime >= this.joystickUpdateTime) {
+				joystickBaseTime = curTime;
 				this.onJoystickMove (lastPoint, lastDistance);
 				// -2 marks the stop as sent so nothing more goes out until the next touch.
 				lastDistance = -2;

@@ -314,45 +314,45 @@ public class RC_Solo_3Button : MonoBehaviour {
 		}
 		
 		int idx = -1;
-		float x = 2050;
+		float smallestX = 2050;
 		
 		// The leftmost touch, found by smallest mapped x, is the joystick finger.
 		for (int i = 0; i < Input.touchCount; i++) {
 			// handle events
 			Vector2 p = getInputMapping(Input.GetTouch(i).position);
-			int fd = Input.GetTouch (i).fingerId;
+			int fingerId = Input.GetTouch (i).fingerId;
 			TouchPhase phase = Input.GetTouch(i).phase;
 
-			if (p.x < x) {
-				x = p.x;
+			if (p.x < smallestX) {
+				smallestX = p.x;
 				idx = i;
 			}
 
 			if (phase == TouchPhase.Began || (i == 0 && Input.GetMouseButtonDown (0))) {
 				if (pos_button_kick.Contains (p)) {
 					button_kick_state = 1;
-					button_kick_finger = fd;
+					button_kick_finger = fingerId;
 					Debug.Log ("button kick pressed");
 					onShot();
 				} else if (pos_button_lightening.Contains (p)) {
 					button_lightening_state = 1;
-					button_lightening_finger = fd;
+					button_lightening_finger = fingerId;
 					Debug.Log ("button lightening pressed");
 					onSP();
 				} else if (energy_state == 0 && energy >= 10 && pos_button_tornado.Contains (p)) {
 					energy_state = 1;
-					button_tornado_finger = fd;
+					button_tornado_finger = fingerId;
 					basetime = Time.time;
 					onTurbo(true);
 				}
 			} else if (phase == TouchPhase.Ended || (i == 0 && Input.GetMouseButtonUp (0))) {
-				if ( button_kick_state == 1 && button_kick_finger == fd ) {
+				if ( button_kick_state == 1 && button_kick_finger == fingerId ) {
 					button_kick_state = 0;
 					Debug.Log ("button kick released");
-				} else if ( button_lightening_state == 1 && button_lightening_finger == fd ) {
+				} else if ( button_lightening_state == 1 && button_lightening_finger == fingerId ) {
 					button_lightening_state = 0;
 					Debug.Log ("button lightening released");
-				} else if ( button_tornado_finger == fd ) {
+				} else if ( button_tornado_finger == fingerId ) {
 					Debug.Log ("button tornado released");
 				}
 			}
@@ -433,7 +433,7 @@ public class RC_Solo_3Button : MonoBehaviour {
 	
 	void OnGUI() {
 		// Draws in virtual coordinates, scaled to the real screen from the top-left corner.
-		GUIUtility.ScaleAroundPivot (new Vector2 ((float)Screen.width / (float)virtualWidth, (float)Screen.height / (float)virtualHeight), Vector2.zero);
+		GUIUtility.ScaleAroundPivot (new Vector2 ((float)Screen.width / virtualWidth, (float)Screen.height / virtualHeight), Vector2.zero);
 		
 		// layout the positions
 		pos_bar.x = pos_button_tornado.x+100;

@@ -26,7 +26,7 @@ public class RightMemberBtnControl : MonoBehaviour {
 	// Brings the selected block into view before changing it.
 	ProgrammingPlayControl.GetInstance().FrameBoxFocusMove();
 	
-	int iSelecteIndex = ProgrammingBlockControl.iSelectedIndex;
+	int iSelectedIndex = ProgrammingBlockControl.iSelectedIndex;
 	// Single-block toggles always act on slot 0.
 	int i = 0;
 	if(name.Equals("Rotate_right_1"))
@@ -37,35 +37,35 @@ public class RightMemberBtnControl : MonoBehaviour {
 	    // selection.
 	    if(DragFrameControl.iFrameGap == 1)
 	    {	
-		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)ProgrammingControl.Way.right1)
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,i) == (int)ProgrammingControl.Way.right1)
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,i,0);
               }
 		    else
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)ProgrammingControl.Way.right1);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,i,(int)ProgrammingControl.Way.right1);
 		    }
 	    }
 		else
 		{
 			// Only when every framed block already shares one sprite does a second press clear it
 			// to 0; a mixed range is set to the direction.
-			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0);
+			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1, 0);
 			if(bFrameSame)
 			{
-		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
+		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0);
 		    	if(CurDirect != (int)ProgrammingControl.Way.right1)
 			    {
-			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right1);
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right1);
 	        	}
             	else
             	{
-                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,0);
+                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1,0,0);
                 }
 			}
 			else
 			{	
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right1);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right1);
 			}
 		}
 	  }
@@ -75,33 +75,33 @@ public class RightMemberBtnControl : MonoBehaviour {
         DirectRightBtnControl.GetInstance().HideRightGroupBtns(2);
 	    if(DragFrameControl.iFrameGap == 1)
 	    {
-		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,i) == (int)ProgrammingControl.Way.right2)
+		    if(ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,i) == (int)ProgrammingControl.Way.right2)
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,0);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,i,0);
                }
 		    else
 		    {
-		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelecteIndex,i,(int)ProgrammingControl.Way.right2);
+		        ProgrammingControl.GetInstance().SetBlockSpritebyIndex(iSelectedIndex,i,(int)ProgrammingControl.Way.right2);
 		    }
 	    }
 		else
 		{
-			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0);
+			bool bFrameSame = ProgrammingControl.GetInstance().CheckBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1, 0);
 			if(bFrameSame)
 			{
-		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelecteIndex,0);
+		    	int CurDirect = ProgrammingControl.GetInstance().GetDisplayIndex(iSelectedIndex,0);
 		    	if(CurDirect != (int)ProgrammingControl.Way.right2)
 			    {
-			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right2);
+			        ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1,0,(int)ProgrammingControl.Way.right2);
 	        	}
             	else
             	{
-                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1,0,0);
+                    ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1,0,0);
                 }
 			}
 			else
 			{	
-				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelecteIndex,iSelecteIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right2);
+				ProgrammingControl.GetInstance().SetBricksSameSpriteUnity(iSelectedIndex,iSelectedIndex + DragFrameControl.iFrameGap -1, 0, (int)ProgrammingControl.Way.right2);
 			}
 		}
     	

@@ -3,7 +3,7 @@ using UnityEngine;
 public class UI_Opening : MonoBehaviour {
 
 	public Texture2D mBg;
-	Color t = new Color(0,0,0,0);
+	Color mFadeColor = new Color(0,0,0,0);
 	int mStartFade = 0;
 	float		mFadeTime = 0.0f;
 
@@ -34,8 +34,8 @@ public class UI_Opening : MonoBehaviour {
 		if( mStartFade == 1 ) {
 			// Alpha follows elapsed time, so the screen is fully black after 1 s and the scene
 			// loads after 2 s.
-			t.a = mFadeTime;
-			GUI.color = t;
+			mFadeColor.a = mFadeTime;
+			GUI.color = mFadeColor;
 			GUI.DrawTexture( new Rect(0, 0, Screen.width, Screen.height), mBg );
 		}
 	}

@@ -96,8 +96,8 @@ public class UI_Select : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		GameObject lScoreSpriteObj = GameObject.Find("MusicControl");
-		mControl = (MusicControl)lScoreSpriteObj.GetComponent("MusicControl");
+		GameObject lMusicControlObj = GameObject.Find("MusicControl");
+		mControl = (MusicControl)lMusicControlObj.GetComponent("MusicControl");
 	
 		mState = 0;
 		mTotalTime = 0;
