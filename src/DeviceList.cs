@@ -190,9 +190,9 @@ public class DeviceList : MonoBehaviour {
 					// The connected device is left out, so item indexes can have gaps.
 					if(tmp[i] != OctopusWrapper.Instance.pCurrentDevice)
 					{//don't add the device if it is in connected state already
-						GameObject iListObj = (GameObject)Instantiate(mDevicePrefab);
-						iListObj.name = "device" + i;
-						UILabel mLabel = iListObj.GetComponentInChildren<UILabel>();
+						GameObject mListObj = (GameObject)Instantiate(mDevicePrefab);
+						mListObj.name = "device" + i;
+						UILabel mLabel = mListObj.GetComponentInChildren<UILabel>();
 						if(null == mLabel)
 						{
 							Debug.Log("null=mDevObj mLabel");
@@ -206,10 +206,10 @@ public class DeviceList : MonoBehaviour {
 						EnableConnectingAnimation(false, i);
 						EnableCheckedIcon(false,i);
 					
-						NGUITools.AddChild(mScrollViewObj,iListObj);
+						NGUITools.AddChild(mScrollViewObj,mListObj);
 						// AddChild makes a copy named with "(Clone)", so the button is looked up
 						// on that copy.
-						GameObject mBtnObj = GameObject.Find(iListObj.name + "(Clone)");
+						GameObject mBtnObj = GameObject.Find(mListObj.name + "(Clone)");
 						if(null == mBtnObj)
 						{
 							Debug.Log("null=mBtnObj");
@@ -228,7 +228,7 @@ public class DeviceList : MonoBehaviour {
 						
 						// Only the template instance is destroyed; the child added under the
 						// scroll view stays.
-						Destroy(iListObj);//remove the instance from script in order to reuse it later
+						Destroy(mListObj);//remove the instance from script in order to reuse it later
 					
 						if(null == mGrid)
 							{
@@ -258,9 +258,9 @@ public class DeviceList : MonoBehaviour {
 				for(int i = 0; i < sDeviceCollect.Count;i++)
 				{// add devices dynamically, also add device list item button interaction dynamicaly
 					
-					GameObject iListObj = (GameObject)Instantiate(mDevicePrefab);
-					iListObj.name = "device" + i;
-					UILabel mLabel = iListObj.GetComponentInChildren<UILabel>();
+					GameObject mListObj = (GameObject)Instantiate(mDevicePrefab);
+					mListObj.name = "device" + i;
+					UILabel mLabel = mListObj.GetComponentInChildren<UILabel>();
 					if(null == mLabel)
 					{
 						Debug.Log("null=mDevObj mLabel");
@@ -275,7 +275,7 @@ public class DeviceList : MonoBehaviour {
 					
 					EnableCheckedIcon(false, i);
 					 
-					GameObject ret = NGUITools.AddChild(mScrollViewObj,iListObj);
+					GameObject ret = NGUITools.AddChild(mScrollViewObj,mListObj);
 					
 					if(null == ret)
 					{
@@ -298,7 +298,7 @@ public class DeviceList : MonoBehaviour {
 							
 						}
 					}
-						Destroy(iListObj);
+						Destroy(mListObj);
 						
 					if(null == mGrid)//after add new element to the scollview gridder, recalc position
 						{

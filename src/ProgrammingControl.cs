@@ -133,16 +133,15 @@ public class ProgrammingControl : MonoBehaviour {
         for (int Index = 1; Index <= iTotalBlockNum; Index++)
         {
             GameObject mBtnPre = (GameObject)Instantiate(mBlockPrefab);
-            int mNo = Index;
             // Names are padded to three digits for indices up to 100, for example "BlockItem007".
             // Indices 101 to 180 are already three digits long.
             if (Index > 100)
             {
-                mBtnPre.name = "BlockItem" + mNo.ToString();
+                mBtnPre.name = "BlockItem" + Index.ToString();
             }
             else
             {
-                mBtnPre.name = "BlockItem" + mNo.ToString().PadLeft(3, '0');
+                mBtnPre.name = "BlockItem" + Index.ToString().PadLeft(3, '0');
             }
 
             // AddChild creates a copy of the prefab instance. The temporary instance is destroyed
